@@ -35,7 +35,6 @@
       <div class="card text-light bg-primary mb-3 shadow p-3 mb-5 rounded" style="max-width: 18rem; left:500px;">
   <div class="card-header bg-primary" style="text-align:center;">LogOn Page</div>
   <div class="card-body">
-  <form>
   <div class="mb-3">
    
     <label for="exampleInputEmail1" class="form-label">User Name</label>
@@ -62,7 +61,6 @@
        <asp:Label ID="lblMsg" runat="server" ForeColor="Red" Font-Name="Verdana" Font-Size="9pt"></asp:Label>
         </p>
           </div>
-</form>
   </div>
 </div>
 
