@@ -1,0 +1,12 @@
+-- The sign-in page's database, its own user and its user table; safe to run again.
+CREATE DATABASE IF NOT EXISTS sbm;
+CREATE USER IF NOT EXISTS 'sbm'@'localhost' IDENTIFIED BY 'sbm';
+GRANT SELECT ON sbm.* TO 'sbm'@'localhost';
+CREATE TABLE IF NOT EXISTS sbm.USER_MST (
+  USER_CODE VARCHAR(20) PRIMARY KEY,
+  USER_NAME VARCHAR(50) NOT NULL,
+  USER_PASS VARCHAR(50) NOT NULL,
+  USERTYPE INT NOT NULL,
+  UNITMST_CODE VARCHAR(20),
+  MAPCODE VARCHAR(20)
+);
