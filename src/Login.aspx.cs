@@ -12,6 +12,19 @@ namespace sbm.Account
     public partial class Login : System.Web.UI.Page
     {
         /// <summary>
+        /// Opening the page drops the session it came with, so a sign-in never takes over a
+        /// session id handed out before it: the sign-in's post starts a new session.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+            {
+                Session.Abandon();
+                Response.Cookies.Add(new HttpCookie("ASP.NET_SessionId", ""));
+            }
+        }
+
+        /// <summary>
         /// Handles the sign-in button. Credentials are trimmed before the check, so leading or
         /// trailing spaces in the password are never sent to fncChklogin.
         /// </summary>

@@ -28,8 +28,8 @@ async function open() {
   return page;
 }
 
-async function signIn(name, pass) {
-  const page = await open();
+async function signIn(name, pass, page) {
+  page = page || await open();
   await page.fill('#txtUserName', name);
   await page.fill('#txtUserPass', pass);
   await Promise.all([page.waitForNavigation(), page.click('#cmdLogin')]);
@@ -50,6 +50,15 @@ test('signing in sends each user type to its start page', async () => {
     const page = await signIn(`test${type}`, `pass${type}`);
     assert.strictEqual(page.url(), base + path, `USERTYPE ${type}`);
   }
+});
+
+test('signing in starts a new session, not the one the page was opened with', async () => {
+  const page = await open();
+  const session = async () => (await page.context().cookies()).find((c) => c.name === 'ASP.NET_SessionId')?.value;
+  const opened = await session();
+  await signIn('test1', 'pass1', page);
+  assert.ok(await session());
+  assert.notStrictEqual(await session(), opened);
 });
 
 test('credentials are trimmed before the check', async () => {
