@@ -41,7 +41,7 @@ namespace sbm.Account
                 string USERROLE;
                 // Any returned row counts as a successful sign-in; only the first row is read, so
                 // duplicate matches fall back to whichever row comes first.
-                dt = Login.fncChklogin(txtUserName.Text.Trim().ToString(), txtUserPass.Text.Trim().ToString());
+                dt = Login.fncChklogin(txtUserName.Text.Trim(), txtUserPass.Text.Trim());
                 if (dt.Rows.Count > 0)
                 {
                     OUTCODE = 0;
@@ -56,7 +56,7 @@ namespace sbm.Account
 
                     // The session id is stored as USERCODE. It is removed first so that a value
                     // left from an earlier sign-in in the same session is replaced.
-                    USERCODE = Session.SessionID.ToString();
+                    USERCODE = Session.SessionID;
                     Session.Remove("USERCODE");
                     Session["USERCODE"] = USERCODE;
 
@@ -191,7 +191,7 @@ namespace sbm.Account
             }
             catch (DALException ex)
             {
-                lblMsg.Text = ex.Message.ToString();
+                lblMsg.Text = ex.Message;
             }
 
 
