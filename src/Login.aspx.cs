@@ -32,11 +32,11 @@ namespace sbm.Account
         {
             try
             {
-                string Agencies, UserName, HospitalCode, USERCODE;
-                int SPINID, SPAN1, SPAN2, SPAN3, USERTYPE, NOUNIT;
+                string HospitalCode, USERCODE;
+                int SPAN1, SPAN2, SPAN3, USERTYPE, NOUNIT;
                 bool PREFIXUNIT;
                 ClsLogin Login = new ClsLogin();
-                DataTable dt = new DataTable();
+                DataTable dt;
                 int OUTCODE;
                 string USERROLE;
                 // Any returned row counts as a successful sign-in; only the first row is read, so
@@ -44,7 +44,6 @@ namespace sbm.Account
                 dt = Login.fncChklogin(txtUserName.Text.Trim(), txtUserPass.Text.Trim());
                 if (dt.Rows.Count > 0)
                 {
-                    OUTCODE = 0;
                     Session["S_USERPAGE"] = ConfigurationManager.AppSettings["StdUserPage"];
                     Session["S_USERUNIT"] = dt.Rows[0]["UNITMST_CODE"];
                     Session["S_USERID"] = dt.Rows[0]["USER_CODE"];
@@ -60,9 +59,6 @@ namespace sbm.Account
                     Session.Remove("USERCODE");
                     Session["USERCODE"] = USERCODE;
 
-                    SPINID = 104;
-                    UserName = Session["S_USERNAME"].ToString();
-                    Agencies = dt.Rows[0]["USERTYPE"].ToString();
                     // Convert.ToInt32 throws if USERTYPE is DBNull or not numeric; that exception
                     // is not a DALException, so it is not caught here.
                     USERTYPE = Convert.ToInt32(dt.Rows[0]["USERTYPE"]);
