@@ -57,8 +57,9 @@ test('signing in starts a new session, not the one the page was opened with', as
   const session = async () => (await page.context().cookies()).find((c) => c.name === 'ASP.NET_SessionId')?.value;
   const opened = await session();
   await signIn('test1', 'pass1', page);
-  assert.ok(await session());
-  assert.notStrictEqual(await session(), opened);
+  const signedIn = await session();
+  assert.ok(signedIn);
+  assert.notStrictEqual(signedIn, opened);
 });
 
 test('credentials are trimmed before the check', async () => {
